@@ -1,0 +1,11 @@
+// Stand-in for HarmonyX's UnpatchSelf, which Lib.Harmony lacks: it hands on to Lib.Harmony's UnpatchAll for this instance's id.
+namespace HarmonyLib
+{
+    public static class HarmonyX
+    {
+        public static void UnpatchSelf(this Harmony harmony)
+        {
+            harmony.UnpatchAll(harmony.Id);
+        }
+    }
+}
