@@ -10,6 +10,7 @@ namespace BrineRen {
             _renderers = GetComponentsInChildren<Renderer>();
             foreach (var renderer in _renderers) {
                 foreach (var renderMaterial in renderer.sharedMaterials) {
+                    if (renderMaterial == null) continue;
                     var shader = renderMaterial.shader;
                     if (shader == null) continue;
                     var shaderName = shader.name;

@@ -25,6 +25,7 @@ namespace BrineRen
             {
                 foreach (var material in renderer.sharedMaterials)
                 {
+                    if (material == null) continue;
                     var shaderName = material.shader.name;
                     var shader = shaders.Find(x => x.name == shaderName);
                     if (shader == null) Debug.LogWarning("BrineRen: Shader not found " + shaderName);

@@ -50,7 +50,7 @@ namespace BrineRen.Tests
             prefab.SetActive(false);
             prefab.AddComponent<Piece>().m_placeEffect.m_effectPrefabs = new[] { Effect("vfx_Place_wood") };
             prefab.AddComponent<WearNTear>().m_hitEffect.m_effectPrefabs = new[] { Effect("vfx_wood_hit") };
-            prefab.AddComponent<Renderer>().sharedMaterials = shaderNames.Select(x => new Material(new Shader(x))).ToArray();
+            prefab.AddComponent<Renderer>().sharedMaterials = shaderNames.Select(x => x == null ? null : new Material(new Shader(x))).ToArray();
             AssetBundle.served["Assets/Custom/BrineRen/" + name + ".prefab"] = prefab;
             return prefab;
         }
@@ -109,14 +109,14 @@ namespace BrineRen.Tests
         [InlineData(true)]
         public void MenuPointsMaterialsAtTheGameShaderUnlessDedicated(bool dedicated)
         {
-            var roof = Prefab("elvenwood_roof_45", "Custom/Piece");
-            var bundleShader = ShaderOf(roof);
+            var roof = Prefab("elvenwood_roof_45", null, "Custom/Piece");
+            var bundleShader = ShaderOf(roof, 1);
             ZNet.dedicated = dedicated;
             Load();
 
             OpenMenu();
 
-            Assert.Same(dedicated ? bundleShader : gamePiece, ShaderOf(roof));
+            Assert.Same(dedicated ? bundleShader : gamePiece, ShaderOf(roof, 1));
         }
 
         [Fact]
@@ -191,16 +191,16 @@ namespace BrineRen.Tests
             var surface = new Shader("Particles/Standard Surface");
             var bumped = new Shader("Lux Lit Particles/Bumped");
             var unlit = new Shader("Particles/Standard Unlit2");
-            var roof = Prefab("elvenwood_roof_45", "Brivovel/Standard Surface2", "Brivovel/Bumped", "Brivovel/Standard Unlit", "Brivovel/Missing");
+            var roof = Prefab("elvenwood_roof_45", null, "Brivovel/Standard Surface2", "Brivovel/Bumped", "Brivovel/Standard Unlit", "Brivovel/Missing");
             roof.AddComponent<BrivovelShaderSwap>();
-            var missing = ShaderOf(roof, 3);
+            var missing = ShaderOf(roof, 4);
             Load();
             OpenMenu();
 
             roof.SetActive(false);
             roof.SetActive(true);
 
-            Assert.Equal(new[] { surface, bumped, unlit, missing }, roof.GetComponent<Renderer>().sharedMaterials.Select(x => x.shader));
+            Assert.Equal(new[] { null, surface, bumped, unlit, missing }, roof.GetComponent<Renderer>().sharedMaterials.Select(x => x?.shader));
             Assert.EndsWith("[Warning] Shader not found Custom/Missing" + Environment.NewLine, console.ToString());
         }
 
