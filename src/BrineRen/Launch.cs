@@ -259,7 +259,7 @@ namespace BrineRen
 
 
         [HarmonyPatch(typeof(ZNetScene), "Awake")]
-        public static class ZNetScene_Awake_Path
+        public static class ZNetScene_Awake_Patch
         {
             public static void Prefix(ZNetScene __instance)
             {
